@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MainScriptsController : MonoBehaviour {
+
+    public MainScriptsController()
+    {
+        
+    }
+    void Start () {
+        DontDestroyOnLoad(gameObject);
+        Application.targetFrameRate = 60;
+    }
+    
+}

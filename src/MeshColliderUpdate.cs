@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MeshColliderUpdate : MonoBehaviour
+{
+    SkinnedMeshRenderer meshRenderer;
+    MeshCollider collider;
+
+    void FixedUpdate () {
+    }
+
+    private void Awake() {
+        meshRenderer = gameObject.GetComponent<SkinnedMeshRenderer>();
+        collider = gameObject.GetComponent<MeshCollider>();
+    }
+    public void UpdateCollider() {
+        Mesh bakedMesh = new Mesh();
+        meshRenderer.BakeMesh(bakedMesh);
+        collider.sharedMesh = null;
+        collider.sharedMesh = bakedMesh;
+    }
+}

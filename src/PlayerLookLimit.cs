@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerLookLimit : MonoBehaviour
+{
+    public int left;
+    public int right;
+    public int up;
+    public int down;
+}

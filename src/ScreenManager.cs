@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ScreenManager : MonoBehaviour
+{
+    public Enums.Screen ActiveScreen;
+
+    private void Start()
+    {
+        ActiveScreen = Enums.Screen.Splash;
+    }
+    
+    void Update ()
+    {
+	
+	}
+}
