@@ -50,9 +50,9 @@ public class WeaponListController : MonoBehaviour {
     }
 
     public void BuySelectedWeapon() {
-        if ((selected.PriceType == Enums.CoinType.Coin && CoinMngr.Coin >= selected.Price) || selected.PriceType == Enums.CoinType.Diamond && DiamondMngr.Diamond >= selected.Price)
+        if ((selected.PriceType == Enums.CoinType.Gold && CoinMngr.Coin >= selected.Price) || selected.PriceType == Enums.CoinType.Diamond && DiamondMngr.Diamond >= selected.Price)
         {
-            if(selected.PriceType == Enums.CoinType.Coin){
+            if(selected.PriceType == Enums.CoinType.Gold){
                 CoinMngr.Coin -= selected.Price;
             }
             else {

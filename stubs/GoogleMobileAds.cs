@@ -1,0 +1,85 @@
+/*
+ * Ads stand-in for Google's mobile ads plug-in (GoogleMobileAds.Api): the classes beside the
+ * enums and interfaces that src/GoogleMobileAds holds. Not Google's code: written from what
+ * AdmobManager calls. No ad service is asked: LoadAd makes an ad loaded and raises OnAdLoaded on
+ * the next frame; Show logs that it showed, rewards a video, and leaves the ad not loaded.
+ */
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class AdSize { }
+    public class CustomNativeEventArgs : EventArgs { }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+        public string Type { get; set; }
+        public double Amount { get; set; }
+    }
+
+    public class InterstitialAd
+    {
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request)
+        {
+            loaded = true;
+            World.nextFrame.Add(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Debug.Log("Ad shown: interstitial");
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        static RewardBasedVideoAd instance;
+        bool loaded;
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<Reward> OnAdRewarded;
+
+        public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
+        internal static void Reset() => instance = null;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            loaded = true;
+            World.nextFrame.Add(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+        }
+
+        public bool IsLoaded() => loaded;
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            Debug.Log("Ad shown: rewarded video");
+            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+        }
+    }
+}
