@@ -359,20 +359,18 @@ public static class Scenes
 
     /// <summary>
     /// A mission's level: the player looks along +Z from 1.72 m up, so a straight shot meets the
-    /// target's head 30 m ahead. Citizens keep to the left (x below 0), out of the line of fire.
-    /// The target spawns in the line of fire, waits 10 s, walks aside, then runs out to the right.
-    /// In Chicago's second Downtown mission the target may not die while it waits.
+    /// target's head 30 m ahead. Citizens come and go on a line to the left that runs through the
+    /// player's spot (x = -z/4), so they never cross the line of fire, and a shot turned 14 degrees
+    /// to the left meets them. The target spawns in the line of fire, waits 10 s, walks aside,
+    /// then runs out to the right. In Chicago's second Downtown mission it may not die while it waits.
     /// </summary>
     static GameObject Level(string path)
     {
         var level = Obj("Level " + path);
         Point("PlayerPos", level, "PlayerPos", At(0, 1.72f, 0)).AddComponent<PlayerLookLimit>()
             .Also(l => { l.left = l.right = 60; l.up = l.down = 30; });
-        Point("Spawn", level, "Spawn", At(-12, 0, 5));
-        Point("Spawn", level, "Spawn", At(-12, 0, 50));
-        Point("Spawn", level, "Spawn", At(-20, 0, 30));
-        Point("InitialS", level, "InitialS", At(-15, 0, 20));
-        Point("InitialS", level, "InitialS", At(-10, 0, 35));
+        foreach (var z in new[] { 10f, 25f, 50f }) Point("Spawn", level, "Spawn", At(-z / 4, 0, z));
+        foreach (var z in new[] { 20f, 40f }) Point("InitialS", level, "InitialS", At(-z / 4, 0, z));
         var target = Add<TargetScript>("TargetData", level, "TargetData");
         TargetActionData Step(Enums.Action type, Vector3 position, float time = 0, bool canDie = true) =>
             Point(type.ToString(), target.gameObject, null, position).AddComponent<TargetActionData>()

@@ -319,7 +319,7 @@ public class LevelsManager : MonoBehaviour
                 }
             }
         }
-        PlayerPrefs.SetString("LevelSaveData", levelSaveJson.ToString());
+        PlayerPrefs.SetString("LevelSaveData", SavedLevelDataJson = levelSaveJson.ToString());
     }
 
     private void OnDestroy()

@@ -82,8 +82,7 @@ public class TargetScript : MonoBehaviour {
         InAction = false;
         NextActionIndex = Route.Length - 1;
         GameObject NextAction = Route[NextActionIndex];
-        actionData = NextAction.GetComponent<TargetActionData>();
-        actionData.Type = Enums.Action.Run;
+        NextAction.GetComponent<TargetActionData>().Type = Enums.Action.Run;
     }
 
     void FinishWaitAction()
@@ -94,8 +93,9 @@ public class TargetScript : MonoBehaviour {
 	
 	void Update () 
     {
-        if (CitizenScript.IsDead && !actionData.CanDie)
+        if (CitizenScript.IsDead && !actionData.CanDie && !IsDead)
         {
+            IsDead = true;
             PlayScrnCtrl.FailedMission(Enums.GameOverType.Timing);
         }
         
