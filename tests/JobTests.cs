@@ -367,6 +367,7 @@ public class JobTests
         s.Run("click PlayScreenController.AttemptShoot", "wait 0.4");
         var target = GameObject.FindGameObjectWithTag("Target");
         Assert.Equal(50, target.GetComponent<Citizen>().Health);
+        Assert.False(GameObject.FindGameObjectWithTag("BulletCam").GetComponent<Camera>().enabled);
         Assert.NotNull(s.Find("tall-l/Blood"));
         Assert.Equal(4, Enumerable.Range(0, 5).Count(i => bullets.GetChild(i).GetComponent<Image>().color.a == 1));
         Assert.True(target.GetComponent<Animator>().GetBool("Escape"));
@@ -418,6 +419,7 @@ public class JobTests
         s.Run("click PlayScreenController.GoToMissionsScreen", "wait 1", "click MissionScreenController.NextMission",
             "click MissionScreenController.StartGame", "wait 1", "click PlayScreenController.StartGame", "wait 1", "click PlayScreenController.AttemptShoot", "wait 10");
         Assert.Equal("Momento equivocado: el objetivo aún no podía morir", s.Text("FailedPanel/Reason"));
+        Assert.InRange(s.Output.Split("Ad shown: interstitial").Length - 1, 1, 4);
     }
 
     [Fact]
