@@ -31,15 +31,14 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public class InterstitialAd
+    /// <summary>What both kinds of ad share here: loaded at once, announced on the next frame, shown once.</summary>
+    public abstract class LoadableAd
     {
         bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public InterstitialAd(string adUnitId) { }
-
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             loaded = true;
             World.nextFrame.Add(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
@@ -47,39 +46,35 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
-        public void Show()
+        protected bool Showed(string kind)
         {
-            if (!loaded) return;
+            if (!loaded) return false;
             loaded = false;
-            Debug.Log("Ad shown: interstitial");
+            Debug.Log("Ad shown: " + kind);
+            return true;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : LoadableAd
+    {
+        public InterstitialAd(string adUnitId) { }
+        public void LoadAd(AdRequest request) => Load();
+        public void Show() => Showed("interstitial");
+    }
+
+    public class RewardBasedVideoAd : LoadableAd
     {
         static RewardBasedVideoAd instance;
-        bool loaded;
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<Reward> OnAdRewarded;
 
         public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
         internal static void Reset() => instance = null;
 
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            loaded = true;
-            World.nextFrame.Add(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
-        }
-
-        public bool IsLoaded() => loaded;
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Debug.Log("Ad shown: rewarded video");
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            if (Showed("rewarded video")) OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
         }
     }
 }

@@ -54,14 +54,12 @@ namespace SimpleJSON
         }
     }
 
-    public class JSONArray : JSONNode, IEnumerable<JSONNode>
+    public class JSONArray : JSONNode
     {
         readonly List<JSONNode> list = new List<JSONNode>();
         public override JSONNode this[int aIndex] => aIndex >= 0 && aIndex < list.Count ? list[aIndex] : null;
         public override int Count => list.Count;
         public void Add(JSONNode aItem) => list.Add(aItem);
-        public IEnumerator<JSONNode> GetEnumerator() => list.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         public override string ToString() => "[" + string.Join(",", list.Select(n => n.ToString())) + "]";
     }
 
@@ -69,7 +67,6 @@ namespace SimpleJSON
     {
         readonly List<KeyValuePair<string, JSONNode>> members = new List<KeyValuePair<string, JSONNode>>();
         public override JSONNode this[string aKey] => members.FirstOrDefault(m => m.Key == aKey).Value;
-        public override JSONNode this[int aIndex] => aIndex >= 0 && aIndex < members.Count ? members[aIndex].Value : null;
         public override int Count => members.Count;
 
         public void Add(string aKey, JSONNode aItem)

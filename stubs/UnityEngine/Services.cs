@@ -110,7 +110,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, "i:" + value);
         public static void SetFloat(string key, float value) => Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "s:" + value);
-        public static bool HasKey(string key) => values.ContainsKey(key);
 
         public static void DeleteKey(string key)
         {
@@ -198,7 +197,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Log.WriteLine(message);
-        public static void LogError(object message) => EngineHost.Log.WriteLine("Error: " + message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 
         internal static void LogException(Exception e)
