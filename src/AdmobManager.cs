@@ -46,6 +46,13 @@ public class AdmobManager : MonoBehaviour
         Invoke("RequestRewardBasedVideo", 10);
     }
 
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= HandleOnRewardedAdFailedToLoad;
+    }
+
     private void RequestInterstitial()
     {
         // Create an empty ad request.

@@ -61,7 +61,7 @@ public class EnergyManager : MonoBehaviour
         double addDiff = Math.Floor(timeDiff / EnergyAddInterval);
         Energy += Convert.ToInt32(addDiff);
         double lastTimeDiff = timeDiff - (addDiff * EnergyAddInterval);
-        if (addDiff > 0)
+        if (addDiff > 0 && Energy < MaxEnergy)
         {
             Debug.Log("last " + lastTimeDiff);
             DateTime newPrevTime = DateTime.Now.AddMinutes(lastTimeDiff * -1);

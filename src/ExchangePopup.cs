@@ -32,6 +32,8 @@ public class ExchangePopup : MonoBehaviour
 
     public void DiamondChanged()
     {
+        if (int.Parse((DiamondIF.text == string.Empty) ? "0" : DiamondIF.text) < 0)
+            DiamondIF.text = "0";
         if (int.Parse((DiamondIF.text == string.Empty) ? "0" : DiamondIF.text) < DiamondMngr.Diamond) 
         {
             CoinText.text = ((int.Parse((DiamondIF.text == string.Empty) ? "0" : DiamondIF.text)) * 20).ToString();

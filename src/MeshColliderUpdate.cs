@@ -4,6 +4,7 @@ public class MeshColliderUpdate : MonoBehaviour
 {
     SkinnedMeshRenderer meshRenderer;
     MeshCollider collider;
+    Mesh bakedMesh;
 
     void FixedUpdate () {
     }
@@ -13,7 +14,8 @@ public class MeshColliderUpdate : MonoBehaviour
         collider = gameObject.GetComponent<MeshCollider>();
     }
     public void UpdateCollider() {
-        Mesh bakedMesh = new Mesh();
+        if (bakedMesh == null)
+            bakedMesh = new Mesh();
         meshRenderer.BakeMesh(bakedMesh);
         collider.sharedMesh = null;
         collider.sharedMesh = bakedMesh;

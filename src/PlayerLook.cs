@@ -52,7 +52,7 @@ public class PlayerLook : MonoBehaviour {
                     }
                     
                 }
-                if (touch.phase == TouchPhase.Canceled)
+                if (touch.phase == TouchPhase.Canceled || touch.phase == TouchPhase.Ended)
                 {
                     if (touch.fingerId == ZoomTouchId)
                     {

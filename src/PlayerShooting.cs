@@ -159,14 +159,14 @@ public class PlayerShooting : MonoBehaviour
                     {
                         bool isHS = parentOfCol.transform.InverseTransformPoint(shootHit.point).y > 1.65f;
 
-                        hitDatas.Add(new HitData(cit, isBack, shootHit.distance, isHS));
+                        hitDatas.Add(new HitData(cit, isBack, shootHit.distance, isHS) { Point = shootHit.point });
 
                         if (SettingsManager.IS_BLOOD_ACTIVE)
                         {
                             GameObject blood = (GameObject)Instantiate(Blood);
                             blood.transform.parent = parentOfCol.transform;
                             blood.transform.localPosition = parentOfCol.transform.InverseTransformPoint(shootHit.point);
-                            blood.transform.localRotation = Quaternion.Euler(parentOfCol.transform.InverseTransformPoint(shootHit.normal));
+                            blood.transform.rotation = Quaternion.LookRotation(shootHit.normal);
                         }
                     }
 
@@ -185,7 +185,7 @@ public class PlayerShooting : MonoBehaviour
                 if (!PlayScreenCtrl.IsThereAnyTargetAlive())
                 {
                     CreateBullet cb = GameObject.FindGameObjectWithTag("BulletScript").GetComponent<CreateBullet>();
-                    cb.FireBullet(gameObject.transform.position, shootHit.point, gameObject.transform.rotation);
+                    cb.FireBullet(gameObject.transform.position, hitDatas[0].Point, gameObject.transform.rotation);
 
                     t = 0.1f; 
                 }
@@ -229,6 +229,7 @@ class HitData
     public bool IsHeadShot;
     public Citizen Cit;
     public float Distance;
+    public Vector3 Point;
 
     public HitData()
     { }

@@ -33,8 +33,8 @@ public class SettingsPopupController : MonoBehaviour
 
     public void BloodChanged()
     {
-        Slider slider = (BloodSlider != null) ? BloodSlider : MusicSlider;
-        SettingsManager.SetBloodStatus((slider.value == 1) ? true : false);
+        if (BloodSlider != null)
+            SettingsManager.SetBloodStatus((BloodSlider.value == 1) ? true : false);
     }
     
 

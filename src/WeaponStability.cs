@@ -13,8 +13,8 @@ public class WeaponStability : MonoBehaviour
 
     void Update()
     {
-        StabilityPos.x = Mathf.Sin(Time.time * 2) / (stabilityFactor / 20);
-        StabilityPos.y = Mathf.Sin(Time.time * 1.3f) * 0.5f / (stabilityFactor / 20);
+        StabilityPos.x = Mathf.Sin(Time.time * 2) / (stabilityFactor / 20f);
+        StabilityPos.y = Mathf.Sin(Time.time * 1.3f) * 0.5f / (stabilityFactor / 20f);
 
         gameObject.transform.localRotation = Quaternion.Euler(StabilityPos);
     }

@@ -161,6 +161,11 @@ public class JobTests
         s.Run("set DiamondInput 4", "click ExchangePopup.Exchange", "wait 0.1");
         Assert.Equal(new[] { 6, 1080 }, new[] { s.Diamonds, s.Coins });
         Assert.Null(s.Find("ExchangePopup"));
+
+        s.Run("click TopBarController.OpenStorePopup", "click StorePopupController.GoExchange", "wait 0.1", "set DiamondInput -5");
+        Assert.Equal("0", s.Text("CoinText"));
+        s.Run("click ExchangePopup.Exchange", "wait 0.1");
+        Assert.Equal(new[] { 6, 1080 }, new[] { s.Diamonds, s.Coins });
     }
 
     [Fact]
@@ -343,6 +348,8 @@ public class JobTests
         Assert.Equal(350f, player.rotation.eulerAngles.y, 1);
         s.Run("touch 1 moved 900 400 3000 0", "wait 3");
         Assert.Equal(60f, player.rotation.eulerAngles.y, 1);
+        s.Run("touch 0 began 100 300 0 0", "wait 0.1", "touch 0 ended 100 300 0 0", "wait 0.1", "touch 0 moved 900 400 -3000 0", "wait 3");
+        Assert.Equal(300f, player.rotation.eulerAngles.y, 1);
 
         s.Run("set ZoomSlider 3", "wait 1");
         Assert.True(GameObject.FindGameObjectWithTag("ZoomCam").GetComponent<Camera>().enabled);
@@ -355,6 +362,11 @@ public class JobTests
         var sway = holder.localRotation.eulerAngles;
         s.Run("wait 0.5");
         Assert.NotEqual(sway.ToString(), holder.localRotation.eulerAngles.ToString());
+
+        WeaponsManager.Instance.SelectedWeapon.UpgradeLevels[Enums.Upgrade.Body] = 1;
+        s.Run("click PlayScreenController.PauseMenu", "click PlayScreenController.RestartMissions", "wait 1", "click PlayScreenController.StartGame", "wait 1.3");
+        holder = s.Find("WeaponHolder").transform;
+        Assert.Equal(Mathf.Sin(Time.time * 2) / 2.25f, (holder.localRotation.eulerAngles.x + 180) % 360 - 180, 3);
     }
 
     [Fact]

@@ -23,10 +23,14 @@ public class RuleTests
         s.Run("pause", "wait 1", "resume");
         Assert.Equal(4, s.Energy.Energy);
 
-        PlayerPrefs.SetString("PrevDatee", DateTime.Now.AddHours(-2).ToString());
+        PlayerPrefs.SetString("PrevDatee", DateTime.Now.AddMinutes(-119).ToString());
         s.Restart();
         Assert.Equal(5, s.Energy.Energy);
         Assert.Equal("", s.Text("EnergyTimer"));
+        s.ToMissions();
+        s.Run("click MissionScreenController.StartGame");
+        Assert.Equal(4, s.Energy.Energy);
+        Assert.InRange(EnergyManager.RemainingTime, 595, 600);
     }
 
     [Fact]

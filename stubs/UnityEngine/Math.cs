@@ -76,6 +76,13 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
+        /// <summary>Turns forward (z) onto the direction, keeping up as near world up as it can.</summary>
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            var f = forward.normalized;
+            return Euler(-(float)Math.Asin(f.y) * Mathf.Rad2Deg, (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0f);
+        }
+
         public Vector3 eulerAngles
         {
             get
