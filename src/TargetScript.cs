@@ -96,6 +96,7 @@ public class TargetScript : MonoBehaviour {
         if (CitizenScript.IsDead && !actionData.CanDie && !IsDead)
         {
             IsDead = true;
+            PlayScrnCtrl.CancelInvoke("SucceedMission");
             PlayScrnCtrl.FailedMission(Enums.GameOverType.Timing);
         }
         

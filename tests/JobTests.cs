@@ -431,6 +431,9 @@ public class JobTests
         s.Run("click PlayScreenController.GoToMissionsScreen", "wait 1", "click MissionScreenController.NextMission",
             "click MissionScreenController.StartGame", "wait 1", "click PlayScreenController.StartGame", "wait 1", "click PlayScreenController.AttemptShoot", "wait 10");
         Assert.Equal("Momento equivocado: el objetivo aún no podía morir", s.Text("FailedPanel/Reason"));
+        Assert.Null(s.Find("SucceedPanel"));
+        Assert.Equal(1000, s.Coins);
+        Assert.False(LevelsManager.Instance.Cities[0].MissionGroups[0].Missions[1].Completed);
         Assert.InRange(s.Output.Split("Ad shown: interstitial").Length - 1, 1, 4);
     }
 
