@@ -50,7 +50,7 @@ public class Citizen : MonoBehaviour
     void Update () {
         if (IsDead)
         {
-            float offsetTime = (Time.time - DeathTime) * 1.0f;
+            float offsetTime = Time.time - DeathTime;
             float finalTime = offsetTime / 1.15f;
             gameObject.transform.position = Vector3.Lerp(DeathStartPos, DeathEndPos, finalTime);
             return;

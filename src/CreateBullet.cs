@@ -77,7 +77,7 @@ public class CreateBullet : MonoBehaviour
                 }
                 break;
             case 2:
-                float diff2 = (Time.unscaledTime - StartTime) * 1f;
+                float diff2 = Time.unscaledTime - StartTime;
                 float finalTime2 = diff2 / StartToTargetTime;
                 Bullet.transform.position = Vector3.Lerp(StartPos, TargetPos, finalTime2);
                 Vector3 bulletRot2 = Model.transform.localRotation.eulerAngles;

@@ -29,6 +29,6 @@ public class EnergyTimerController : MonoBehaviour {
     string GetTimeText(int time)
     {
         // Integer division does the flooring: 125 gives "2:05".
-        return Mathf.Floor((float)(time / 60)).ToString() + ":" + (time % 60).ToString("D2");
+        return Mathf.Floor(time / 60).ToString() + ":" + (time % 60).ToString("D2");
     }
 }

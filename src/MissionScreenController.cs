@@ -86,20 +86,20 @@ public class MissionScreenController : MonoBehaviour
 
     void UpdateButtons()
     {
-        CityNext.interactable = LevelsMngr.GetCityWithId(ActiveCity.Id + 1) == null ? false : true;
-        CityBack.interactable = LevelsMngr.GetCityWithId(ActiveCity.Id - 1) == null ? false : true;
+        CityNext.interactable = LevelsMngr.GetCityWithId(ActiveCity.Id + 1) != null;
+        CityBack.interactable = LevelsMngr.GetCityWithId(ActiveCity.Id - 1) != null;
 
         LevelBack.interactable = ActiveMission.Id > 0;
         LevelNext.interactable = ActiveMissionGroup.Missions.Count > ActiveMission.Id + 1;
 
-        DamageRecommendedBtn.gameObject.SetActive((LevelsMngr.ActiveMission.Health > WeaponsManager.Instance.SelectedWeapon.Damage) ? true : false);
+        DamageRecommendedBtn.gameObject.SetActive(LevelsMngr.ActiveMission.Health > WeaponsManager.Instance.SelectedWeapon.Damage);
     }
 
     void UpdateCity(City city)
     {
         ActiveCity = city;
         CitySelect.text = ActiveCity.Name;
-        MissionDetail.SetActive((ActiveCity.Id == 1 ? false : true));
+        MissionDetail.SetActive(ActiveCity.Id != 1);
 
         GameObject TempMap;
         TempMap = (GameObject)Instantiate(Resources.Load("Maps/" + ActiveCity.Name));
@@ -114,7 +114,7 @@ public class MissionScreenController : MonoBehaviour
 
     void Update() 
     {
-        StartBtn.interactable = (ActiveMission.Id == 0 || ActiveMissionGroup.Missions[ActiveMission.Id - 1].Completed) ? true : false;
+        StartBtn.interactable = ActiveMission.Id == 0 || ActiveMissionGroup.Missions[ActiveMission.Id - 1].Completed;
         
 
         if (TweenMap)

@@ -102,7 +102,7 @@ public class PlayScreenController : MonoBehaviour
     public void UpdateZoom() {
         float ToUseZoom = IsReloading || BulletCamActive ? 1 : ZoomSlider.value;
         if (ToUseZoom == 1) {
-            MainCam.enabled = BulletCamActive ? false : true;
+            MainCam.enabled = !BulletCamActive;
             ZoomCam.enabled = false;
             ZoomImage.SetActive(false);
             ZoomCam.fieldOfView = 60;

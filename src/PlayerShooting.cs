@@ -55,7 +55,7 @@ public class PlayerShooting : MonoBehaviour
 
         for (int i = 0; i < bullets.Length; i++)
         {
-           GameObject bullet = (GameObject)Instantiate(Bullet);
+           GameObject bullet = Instantiate(Bullet);
            bullets[i] = bullet;
            bullet.transform.parent = BulletHolder.transform;
         }
@@ -163,7 +163,7 @@ public class PlayerShooting : MonoBehaviour
 
                         if (SettingsManager.IS_BLOOD_ACTIVE)
                         {
-                            GameObject blood = (GameObject)Instantiate(Blood);
+                            GameObject blood = Instantiate(Blood);
                             blood.transform.parent = parentOfCol.transform;
                             blood.transform.localPosition = parentOfCol.transform.InverseTransformPoint(shootHit.point);
                             blood.transform.rotation = Quaternion.LookRotation(shootHit.normal);

@@ -4,7 +4,7 @@ public class SettingsManager : MonoBehaviour {
     public static bool IS_BLOOD_ACTIVE;
     private void Awake()
     {
-        IS_BLOOD_ACTIVE = PlayerPrefs.GetInt("bloodactive", 1) == 1 ? true : false;
+        IS_BLOOD_ACTIVE = PlayerPrefs.GetInt("bloodactive", 1) == 1;
     }
 
     public static void SetBloodStatus(bool isActive)

@@ -34,7 +34,7 @@ public class SettingsPopupController : MonoBehaviour
     public void BloodChanged()
     {
         if (BloodSlider != null)
-            SettingsManager.SetBloodStatus((BloodSlider.value == 1) ? true : false);
+            SettingsManager.SetBloodStatus(BloodSlider.value == 1);
     }
     
 

@@ -120,7 +120,7 @@ public class WeaponsScreenController : MonoBehaviour
         //Change Position
         if (IsThereCameraTarget)
         {
-            float timePassed = (Time.time - CamTargetTime) * 1.0f;
+            float timePassed = Time.time - CamTargetTime;
             // A move takes 0.6 s: at 0.3 s the camera is halfway, and Lerp clamps t, so after 0.6
             // s it rests at the target.
             float lerpValue = timePassed / 0.6f;
@@ -130,7 +130,7 @@ public class WeaponsScreenController : MonoBehaviour
         }
         else
         {
-            float timePassed = (Time.time - CamTargetTime) * 1.0f;
+            float timePassed = Time.time - CamTargetTime;
             float lerpValue = timePassed / 0.6f;
 
             Camera.transform.rotation = Quaternion.Lerp(StartRot, Quaternion.Euler(Vector3.zero), lerpValue);
