@@ -83,7 +83,7 @@ public class Citizen : MonoBehaviour
         {
             PlayScrnCtrl.SucceedPanel.GetComponent<SuccessHud>().UpdateHeadshot(25);
         }
-        DeathStartPos = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z);
+        DeathStartPos = gameObject.transform.position;
         DeathEndPos = new Vector3(DeathStartPos.x, -1.15f, DeathStartPos.z);
         DeathTime = Time.time;
         Debug.Log(isBack);

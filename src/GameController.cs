@@ -58,8 +58,7 @@ public class GameController : MonoBehaviour
     void CreateCitizen(Vector3 pos)
     {
         GameObject cit = GameObject.Instantiate(Resources.Load("Citizen/tall-l") as GameObject);
-        Vector3 ps = pos;
-        cit.transform.position = new Vector3(ps.x, ps.y, ps.z);
+        cit.transform.position = pos;
         cit.GetComponent<Citizen>().SetMaterial(CitizenMaterials[Random.Range(0,CitizenMaterials.Length)]);
         cit.SetActive(true);
     }

@@ -149,7 +149,6 @@ public class PlayScreenController : MonoBehaviour
     }
 
     public void FailedMission(Enums.GameOverType type) {
-        string msg = type.ToString();
         FailedPanel.GetComponent<FailHud>().FailReasonText.text = LanguageManager.Instance.ActiveLanguage.Words[type.ToString()]; 
         StartCoroutine(FailPanel(3));
     }

@@ -82,7 +82,7 @@ public class PlayerShooting : MonoBehaviour
 
             for (int i = 0; i < bullets.Length; i++)
             {
-                bullets[i].GetComponent<Image>().color = (i < bulletCount) ? new Color(1, 1, 1, 1) : new Color(0, 0, 0, 0.3f);;
+                bullets[i].GetComponent<Image>().color = (i < bulletCount) ? Color.white : new Color(0, 0, 0, 0.3f);
             }
 
             if (bulletCount == 0)
@@ -131,7 +131,7 @@ public class PlayerShooting : MonoBehaviour
             shootRay.origin = transform.position;
             shootRay.direction = transform.forward;
 
-            Debug.DrawRay(transform.position, transform.forward * 100000f, Color.green, 20f);
+            Debug.DrawRay(transform.position, transform.forward * range, Color.green, 20f);
             // Perform the raycast against gameobjects on the possible target layer.
             shootHits = Physics.RaycastAll(shootRay, range, possibleTargetMask);
 
