@@ -10,7 +10,7 @@ public class LevelsManager : MonoBehaviour
 
     public delegate void MissionGroupDelegate(MissionGroup missionGroup);
 
-    public delegate void MissionDelegate(Mission missionp);
+    public delegate void MissionDelegate(Mission mission);
 
     public event CityDelegate CityChanged;
 

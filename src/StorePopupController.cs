@@ -26,30 +26,30 @@ public class StorePopupController : MonoBehaviour
 
     void Awake()
     {
-        string tempPrice;
+        string title;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.BLUE_GEM).metadata.localizedTitle;
-        BlueHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.BLUE_GEM).metadata.localizedTitle;
+        BlueHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         BluePrice.text = IAPManager.Instance.GetProductWithId(Gems.BLUE_GEM).metadata.localizedPriceString;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.RED_GEM).metadata.localizedTitle;
-        RedHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.RED_GEM).metadata.localizedTitle;
+        RedHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         RedPrice.text = IAPManager.Instance.GetProductWithId(Gems.RED_GEM).metadata.localizedPriceString;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.GREEN_GEM).metadata.localizedTitle;
-        GreenHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.GREEN_GEM).metadata.localizedTitle;
+        GreenHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         GreenPrice.text = IAPManager.Instance.GetProductWithId(Gems.GREEN_GEM).metadata.localizedPriceString;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.PINK_GEM).metadata.localizedTitle;
-        PinkHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.PINK_GEM).metadata.localizedTitle;
+        PinkHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         PinkPrice.text = IAPManager.Instance.GetProductWithId(Gems.PINK_GEM).metadata.localizedPriceString;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.YELLOW_GEM).metadata.localizedTitle;
-        YellowHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.YELLOW_GEM).metadata.localizedTitle;
+        YellowHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         YellowPrice.text = IAPManager.Instance.GetProductWithId(Gems.YELLOW_GEM).metadata.localizedPriceString;
 
-        tempPrice = IAPManager.Instance.GetProductWithId(Gems.PURPLE_GEM).metadata.localizedTitle;
-        PurpleHeader.text = (tempPrice.IndexOf("(") == -1) ? tempPrice : tempPrice.Substring(0, tempPrice.IndexOf("("));
+        title = IAPManager.Instance.GetProductWithId(Gems.PURPLE_GEM).metadata.localizedTitle;
+        PurpleHeader.text = (title.IndexOf("(") == -1) ? title : title.Substring(0, title.IndexOf("("));
         PurplePrice.text = IAPManager.Instance.GetProductWithId(Gems.PURPLE_GEM).metadata.localizedPriceString;
     }
 

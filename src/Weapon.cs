@@ -36,76 +36,76 @@ public class Weapon : BaseWeapon
 	public int Range
 	{
 		 get{
-			int dmg = BaseRange;
+			int range = BaseRange;
 			foreach (var us in WeaponUpgrades)
 			{
 				foreach(var u in us.Value)
 				{
-					dmg += UpgradeLevels[us.Key] >= u.Key ? u.Value.Range : 0;
+					range += UpgradeLevels[us.Key] >= u.Key ? u.Value.Range : 0;
 				}
 			}
-			return dmg;
+			return range;
 		}
 	}
 
 	public int Stability
 	{
 		 get{
-			int dmg = BaseStability;
+			int stability = BaseStability;
 			foreach (var us in WeaponUpgrades)
 			{
 				foreach(var u in us.Value)
 				{
-					dmg += UpgradeLevels[us.Key] >= u.Key ? u.Value.Stability : 0;
+					stability += UpgradeLevels[us.Key] >= u.Key ? u.Value.Stability : 0;
 				}
 			}
-			return dmg;
+			return stability;
 		}
 	}
 
 	public int MaxZoom
 	{
 		 get{
-			int dmg = BaseMaxZoom;
+			int maxZoom = BaseMaxZoom;
 			foreach (var us in WeaponUpgrades)
 			{
 				foreach(var u in us.Value)
 				{
-					dmg += UpgradeLevels[us.Key] >= u.Key ? u.Value.MaxZoom : 0;
+					maxZoom += UpgradeLevels[us.Key] >= u.Key ? u.Value.MaxZoom : 0;
 				}
 			}
-			return dmg;
+			return maxZoom;
 		}
 	}
 
 	public int ClipSize
 	{
 		 get{
-			int dmg = BaseClipSize;
+			int clipSize = BaseClipSize;
 			foreach (var us in WeaponUpgrades)
 			{
 				foreach(var u in us.Value)
 				{
-					dmg += UpgradeLevels[us.Key] >= u.Key ? u.Value.ClipSize : 0;
+					clipSize += UpgradeLevels[us.Key] >= u.Key ? u.Value.ClipSize : 0;
 				}
 			}
-			return dmg;
+			return clipSize;
 		}
 	}
 
 	public float ReloadTime
 	{
 		 get{
-			float dmg = BaseReloadTime;
+			float reloadTime = BaseReloadTime;
 			foreach (var us in WeaponUpgrades)
 			{
 				foreach(var u in us.Value)
 				{
 					// Reload bonuses are added too, so a negative delta shortens the reload.
-					dmg += UpgradeLevels[us.Key] >= u.Key ? u.Value.ReloadTime : 0.0f;
+					reloadTime += UpgradeLevels[us.Key] >= u.Key ? u.Value.ReloadTime : 0.0f;
 				}
 			}
-			return dmg;
+			return reloadTime;
 		}
 	}
 }
